@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class NewWeaponNotification : MonoBehaviour {
+
+	public GameEntry gameEntry;
+
+	public void setWeaponInfo(UserWeapon weapon)
+	{
+		GetComponent<UILabel>().text = weapon.name;
+	}
+}
