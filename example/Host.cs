@@ -15,7 +15,6 @@ public static class Host
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
 	static List<Component> started = new List<Component>();
-	static string builtLevel;
 
 	static void Main(string[] args)
 	{
@@ -46,7 +45,7 @@ public static class Host
 	/// <summary>Start once for each active component not started yet, then Update.</summary>
 	public static void Frame()
 	{
-		if(Application.loadedLevelName != builtLevel)
+		if(Application.isLoadingLevel)
 		{
 			Build(Application.loadedLevelName);
 		}
@@ -76,7 +75,7 @@ public static class Host
 			Object.Destroy(go);
 		}
 		started.Clear();
-		builtLevel = level;
+		Application.isLoadingLevel = false;
 		if(level == "map")
 		{
 			Scenes.BuildMap();
@@ -131,7 +130,7 @@ public static class Host
 			Send(Find(words[0]), words[1], words.Length > 2 ? words[2] : null);
 		}
 		Frame();
-		if(Application.loadedLevelName != builtLevel)
+		if(Application.isLoadingLevel)
 		{
 			Frame();
 		}

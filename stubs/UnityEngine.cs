@@ -441,6 +441,7 @@ namespace UnityEngine
 	{
 		public static string persistentDataPath = "save";
 
+		// True from a load until the host has built the level's scene.
 		public static bool isLoadingLevel = false;
 
 		public static string loadedLevelName;
@@ -453,6 +454,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name)
 		{
 			loadedLevelName = name;
+			isLoadingLevel = true;
 			Debug.Log("LoadLevel " + name);
 		}
 
