@@ -582,13 +582,13 @@ public class GameEntry : MonoBehaviour {
 						isinlist = false;
 						for(int count = 0; count < randomNewNum; count++)
 						{
-							if(missionIndex[count] ==  missionIndex[i])
+							if(count != i && missionIndex[count] ==  missionIndex[i])
 							{
 								isinlist = true;
 							}
 						}
 					}
-					while(!isinlist);
+					while(isinlist);
 				}
 			}
 		}	

@@ -48,12 +48,17 @@ public class MapTests
 
 	// Job 2: how many story buttons, uncleared missions first, then saved entries, then 100 to 144.
 	[Theory]
-	[InlineData(new int[] { 2, 3, 4, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49 }, new int[] { 2 })]
-	[InlineData(new int[] { 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49 }, new int[] { 6, 7, 8 })]
-	[InlineData(new int[] { 27, 28, 29, 30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49 }, new int[] { 27, 28, 29, 30 })]
-	public void TheStoryButtonsFollowTheMissionsCleared(int[] uncleared, int[] shown)
+	[InlineData(2, new int[] { 2 })]
+	[InlineData(6, new int[] { 6, 7, 8 })]
+	[InlineData(27, new int[] { 27, 28, 29, 30 })]
+	public void TheStoryButtonsFollowTheMissionsCleared(int firstUncleared, int[] shown)
 	{
-		Play.Map(Cleared(uncleared));
+		PlayerConfiguration player = Cleared();
+		for(int i = firstUncleared; i < 50; i++)
+		{
+			player.missionPrecess[i] = false;
+		}
+		Play.Map(player);
 		List<int> missions = new List<int>();
 		foreach(MapButton button in MapButtons())
 		{
@@ -71,7 +76,8 @@ public class MapTests
 		saved.x = 10;
 		saved.y = 20;
 		player.missionInfoList = new PlayerConfiguration.MissionInfo[] { saved };
-		Play.Map(player);
+		// The second roll draws the first one's mission again.
+		Play.Map(player, 0.2, 0.2);
 		List<MapButton> buttons = MapButtons();
 		Assert.Equal(5, buttons.Count);
 		Assert.Equal(7, buttons[0].missionIndex);
@@ -79,13 +85,17 @@ public class MapTests
 		for(int i = 1; i < 5; i++)
 		{
 			Assert.InRange(buttons[i].missionIndex, 100, 144);
+			Assert.NotEqual(buttons[1].missionIndex, i > 1 ? buttons[i].missionIndex : 0);
 		}
 	}
 
 	[Fact]
 	public void NewPositionsAreRolledApartFromTheOthersAndSaved()
 	{
-		GameEntry map = Play.Map(Cleared(20, 30, 40));
+		PlayerConfiguration player = Play.Player(49);
+		player.missionPrecess[2] = player.missionPrecess[3] = player.missionPrecess[4] = player.missionPrecess[5] = true;
+		// The second button's first spot is the first button's.
+		GameEntry map = Play.Map(player, 0.2, 0.2, 0.2, 0.2);
 		List<MapButton> buttons = MapButtons();
 		GameObject[] fixedOnes = { map.spinnerBtn, map.bankBtn, map.tvBtn, map.goldenBarBtn, map.chrisObject };
 		foreach(MapButton button in buttons)
