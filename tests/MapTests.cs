@@ -94,8 +94,8 @@ public class MapTests
 	{
 		PlayerConfiguration player = Play.Player(49);
 		player.missionPrecess[2] = player.missionPrecess[3] = player.missionPrecess[4] = player.missionPrecess[5] = true;
-		// The second button's first spot is the first button's.
-		GameEntry map = Play.Map(player, 0.2, 0.2, 0.2, 0.2);
+		// The second button's first spot is beside the first button.
+		GameEntry map = Play.Map(player, 0.2, 0.2, 0.21, 0.21);
 		List<MapButton> buttons = MapButtons();
 		GameObject[] fixedOnes = { map.spinnerBtn, map.bankBtn, map.tvBtn, map.goldenBarBtn, map.chrisObject };
 		foreach(MapButton button in buttons)
