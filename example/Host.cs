@@ -14,7 +14,7 @@ public static class Host
 	const float FrameTime = 0.1f;
 	const BindingFlags Any = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-	static List<Component> started = new List<Component>();
+	static HashSet<Component> started = new HashSet<Component>();
 
 	static void Main(string[] args)
 	{
