@@ -41,7 +41,7 @@ public class MapCommandsTests
 		PlayerConfiguration player = Play.Player(49);
 		Play.Map(player);
 		Host.Command("BossMapButton(Clone) OnClick");
-		Assert.Equal("Mission_2 boss 1", Play.Find("MissionInfo_C").GetComponent<UILabel>().text);
+		Assert.Equal("Mission_2 boss 1", Host.Find("MissionInfo_C").GetComponent<UILabel>().text);
 		Host.Command("MissionInfo_C OnPlay");
 		Assert.Same(GameSetting.GetInstance().staticMissionContent.missions[2], LevelController.nextMission);
 		Assert.Equal("factory", LevelController.GetInstance().levelAfterLoading);
@@ -54,7 +54,7 @@ public class MapCommandsTests
 	{
 		Play.Map(Play.Player(20));
 		Host.Command("GameEntry OnShowTutorials1MissionInfo");
-		Assert.Equal("Tutorials_1 killAll 1", Play.Find("MissionInfo_C").GetComponent<UILabel>().text);
+		Assert.Equal("Tutorials_1 killAll 1", Host.Find("MissionInfo_C").GetComponent<UILabel>().text);
 		Host.Command("GameEntry OnStartTutorials1Story");
 		Assert.Contains("DCLevels.begin 1 Tutorials_1", Play.log.ToString());
 		Play.Open();
@@ -96,7 +96,7 @@ public class MapCommandsTests
 		player.dailyTasks = new int[] { 1, 0, 2 };
 		Play.Map(player);
 		Host.Command("GameEntry " + command);
-		GameObject popup = Play.Find(name);
+		GameObject popup = Host.Find(name);
 		Assert.Equal(parent, popup.transform.parent.gameObject.name);
 		Assert.Equal(new Vector3(0, 0, z), popup.transform.localPosition);
 		Assert.True(popup.activeInHierarchy);

@@ -9,7 +9,7 @@ public class MapTests
 	static List<MapButton> MapButtons()
 	{
 		List<MapButton> buttons = new List<MapButton>();
-		Transform panel = Play.Find("MapButtonPanel").transform;
+		Transform panel = Host.Find("MapButtonPanel").transform;
 		for(int i = 0; i < panel.childCount; i++)
 		{
 			buttons.Add(panel.GetChild(i).GetComponent<MapButton>());
@@ -37,9 +37,9 @@ public class MapTests
 		player.isSoundOn = false;
 		Play.Map(player);
 		Assert.Equal(0f, NGUITools.soundVolume);
-		Assert.Equal(mission, Play.Find(name).GetComponent<MapButton>().missionIndex);
+		Assert.Equal(mission, Host.Find(name).GetComponent<MapButton>().missionIndex);
 		Assert.Single(MapButtons());
-		Transform debug = Play.Find("DebugMapButtonPanel").transform;
+		Transform debug = Host.Find("DebugMapButtonPanel").transform;
 		Assert.Equal(145, debug.childCount);
 		Assert.Equal(3, debug.GetChild(3).GetComponent<DebugMapButton>().missionIndex);
 		Assert.Equal(new Vector3(200, -30, -1), debug.GetChild(3).localPosition);
@@ -163,7 +163,7 @@ public class MapTests
 		weapon.name = "AK47";
 		LevelController.GetInstance().transmitObject = weapon;
 		Play.Open();
-		Assert.Equal("AK47", Play.Find("NewWeaponNotification").GetComponent<UILabel>().text);
+		Assert.Equal("AK47", Host.Find("NewWeaponNotification").GetComponent<UILabel>().text);
 		Assert.True(Play.Exists("NewWeaponNotification"));
 		Assert.Null(LevelController.GetInstance().transmitObject);
 		Assert.False(Play.Exists("SpecialOff(Clone)"));
@@ -182,7 +182,7 @@ public class MapTests
 		player.packItems = held == null ? new string[0] : new string[] { held };
 		Play.Session(player, roll, 0.25).failTimes = 2;
 		Play.Open();
-		Assert.Equal(shown, Play.Find("FailRecommend(Clone)").GetComponent<UILabel>().text);
+		Assert.Equal(shown, Host.Find("FailRecommend(Clone)").GetComponent<UILabel>().text);
 		Assert.Equal(0, GameSetting.GetInstance().failTimes);
 	}
 

@@ -15,7 +15,7 @@ public class PanelTests
 		player.cash = 1000;
 		Play.Map(player);
 		Host.Command("GameEntry OnOnlineRewards");
-		return Play.Find("OnlineRewards(Clone)").GetComponent<OnlineRewardsViewController>();
+		return Host.Find("OnlineRewards(Clone)").GetComponent<OnlineRewardsViewController>();
 	}
 
 	// Job 11
@@ -93,7 +93,7 @@ public class PanelTests
 		}
 		GameSetting.GetInstance().pack16TileIndex = index;
 		map.OnShowPack16();
-		Pack06ViewController pack = Play.Find("Pack16(Clone)").GetComponent<Pack06ViewController>();
+		Pack06ViewController pack = Host.Find("Pack16(Clone)").GetComponent<Pack06ViewController>();
 		Assert.Equal(shown, pack.pack1.activeSelf ? "Pack1" : "Pack2");
 		Assert.NotEqual(pack.pack1.activeSelf, pack.pack2.activeSelf);
 		Host.Command("Pack16(Clone) OnBuy");
@@ -109,8 +109,8 @@ public class PanelTests
 		PlayerConfiguration player = Play.Player(0);
 		player.isSoundOn = false;
 		Play.Map(player);
-		Assert.Equal(SnipUISwitcher.MODE.OFF, Play.Find("SoundSwitch").GetComponent<SnipUISwitcher>().mode);
-		Assert.Equal(SnipUISwitcher.MODE.ON, Play.Find("MusicSwitch").GetComponent<SnipUISwitcher>().mode);
+		Assert.Equal(SnipUISwitcher.MODE.OFF, Host.Find("SoundSwitch").GetComponent<SnipUISwitcher>().mode);
+		Assert.Equal(SnipUISwitcher.MODE.ON, Host.Find("MusicSwitch").GetComponent<SnipUISwitcher>().mode);
 		Host.Command("SoundSwitch OnClick");
 		Assert.Equal(1f, NGUITools.soundVolume);
 		Assert.True(Play.Saved().isSoundOn);
@@ -186,7 +186,7 @@ public class PanelTests
 			if(Play.Exists(name))
 			{
 				active += " " + name;
-				values += " " + Play.Find(name).GetComponent<Renderer>().material.GetFloat("_Num");
+				values += " " + Host.Find(name).GetComponent<Renderer>().material.GetFloat("_Num");
 			}
 		}
 		Assert.Equal(shown, active.Trim());
@@ -202,7 +202,7 @@ public class PanelTests
 	public void ASpriteIsFittedIntoItsAnchorOrBoundsKeepingItsAspect(float width, float height, bool anchored, float x, float y)
 	{
 		Play.Map(Play.Player(0));
-		ScaleToFitBound fit = Play.Find("FitIcon").GetComponent<ScaleToFitBound>();
+		ScaleToFitBound fit = Host.Find("FitIcon").GetComponent<ScaleToFitBound>();
 		fit.sprite.GetAtlasSprite().inner.width = width;
 		fit.sprite.GetAtlasSprite().inner.height = height;
 		if(!anchored)

@@ -53,11 +53,6 @@ static class Play
 		return GameSetting.GetInstance().playerConfiguration;
 	}
 
-	public static GameObject Find(string name)
-	{
-		return Host.Find(name);
-	}
-
 	public static bool Exists(string name)
 	{
 		return GameObject.Find(name) != null;
