@@ -125,6 +125,10 @@ public static class Host
 		{
 			Show(Find(words[1]));
 		}
+		else if(words[0] == "GameSetting" || words[0] == "LevelController")
+		{
+			Reach(words[0] == "GameSetting" ? (object)GameSetting.GetInstance() : LevelController.GetInstance(), words[1], words.Length > 2 ? words[2] : null);
+		}
 		else
 		{
 			Send(Find(words[0]), words[1], words.Length > 2 ? words[2] : null);
@@ -174,14 +178,40 @@ public static class Host
 		}
 		foreach(MonoBehaviour b in go.GetComponents<MonoBehaviour>())
 		{
-			FieldInfo f = b.GetType().GetField(member, Any);
-			if(f != null)
+			if(SetField(b, member, arg))
 			{
-				f.SetValue(b, Parse(arg, f.FieldType));
 				return;
 			}
 		}
 		throw new ArgumentException("No " + member + " on " + go.name);
+	}
+
+	/// <summary>
+	/// Calls the method of, or sets the field of, one of the game's singletons, as its other
+	/// scenes do before they go back to the map.
+	/// </summary>
+	static void Reach(object target, string member, string arg)
+	{
+		MethodInfo m = target.GetType().GetMethod(member, Any);
+		if(m != null)
+		{
+			ParameterInfo[] parameters = m.GetParameters();
+			m.Invoke(target, parameters.Length == 0 ? null : new object[] { Parse(arg, parameters[0].ParameterType) });
+		}
+		else if(!SetField(target, member, arg))
+		{
+			throw new ArgumentException("No " + member + " on " + target.GetType().Name);
+		}
+	}
+
+	static bool SetField(object target, string member, string arg)
+	{
+		FieldInfo f = target.GetType().GetField(member, Any);
+		if(f != null)
+		{
+			f.SetValue(target, Parse(arg, f.FieldType));
+		}
+		return f != null;
 	}
 
 	static object Parse(string arg, Type type)
@@ -196,6 +226,17 @@ public static class Host
 			WeaponConfiguration.ShopItem item = new WeaponConfiguration.ShopItem();
 			item.id = arg;
 			return item;
+		}
+		if(type == typeof(Vector2))
+		{
+			string[] values = arg.Split(',');
+			return new Vector2(float.Parse(values[0], CultureInfo.InvariantCulture), float.Parse(values[1], CultureInfo.InvariantCulture));
+		}
+		// What a scene hands on to the next (LevelController's transmitObject): the player's
+		// weapon of that name, as the shop hands it on.
+		if(type == typeof(object))
+		{
+			return GameSetting.GetInstance().weaponWithName(arg);
 		}
 		return Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
 	}

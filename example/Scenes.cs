@@ -134,6 +134,10 @@ public static class Scenes
 		fitted.atlas = atlas;
 		fitted.spriteName = "icon";
 		fitted.gameObject.AddComponent<ScaleToFitBound>().anchor = anchor.transform;
+		UISprite bounded = Make("FitBoundsIcon", ui).AddComponent<UISprite>();
+		bounded.atlas = atlas;
+		bounded.spriteName = "icon";
+		bounded.gameObject.AddComponent<ScaleToFitBound>().bounds = new Vector2(150, 150);
 
 		// Templates stay out of the scene, as prefabs do; Instantiate copies them in.
 		foreach(GameObject template in templates)
