@@ -100,20 +100,14 @@ public static class Scenes
 		settings.musicSwitch = Switch("MusicSwitch", settings.gameObject, "OnUpdateMusic");
 		Make("RatePopup", ui).AddComponent<RateController>();
 
-		// The digits come before their group, so that their Start takes their materials before
-		// the group's Start sets them.
+		NumGroupSign group = Make("Digits", ui).AddComponent<NumGroupSign>();
 		string[] digits = { "Num11", "Num21", "Num22", "Num31", "Num32", "Num33" };
 		NumSign[] signs = new NumSign[digits.Length];
 		for(int i = 0; i < digits.Length; i++)
 		{
-			GameObject digit = Make(digits[i], null);
+			GameObject digit = Make(digits[i], group.transform);
 			digit.AddComponent<Renderer>().material = new Material();
 			signs[i] = digit.AddComponent<NumSign>();
-		}
-		NumGroupSign group = Make("Digits", ui).AddComponent<NumGroupSign>();
-		foreach(NumSign sign in signs)
-		{
-			sign.transform.parent = group.transform;
 		}
 		group.num11 = signs[0];
 		group.num21 = signs[1];

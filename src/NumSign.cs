@@ -96,10 +96,14 @@ public class NumSign : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Requires Start to have run first, since material is assigned there.
+	/// Takes the material here when Start has not run yet, e.g. when the group activates this digit
+	/// and sets it in the same call.
 	/// </summary>
 	public void setNum(int num)
 	{
+		if (material == null) {
+			material = this.renderer.material;
+		}
 		material.SetFloat ("_Num", (float)num);
 	}
 }

@@ -167,6 +167,7 @@ public class PanelTests
 
 	// Job 17
 	[Theory]
+	[InlineData("ifa false", "Num31 Num32 Num33", "1 0 0")]
 	[InlineData("setNum 7", "Num11", "7")]
 	[InlineData("setNum 47", "Num21 Num22", "4 7")]
 	[InlineData("setNum 347", "Num31 Num32 Num33", "3 4 7")]
