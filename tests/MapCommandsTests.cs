@@ -2,10 +2,9 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// What the player does on the map screen (GameEntry), job by job.
+// What the player does on the map screen (GameEntry).
 public class MapCommandsTests
 {
-	// Job 6
 	[Theory]
 	[InlineData("OnEquipManager", "Equip", null, true)]
 	[InlineData("OnCasinoTable", "CasinoTable", null, false)]
@@ -34,7 +33,6 @@ public class MapCommandsTests
 		Assert.Equal(GameSetting.BANK_SOURCE.BOTTOMPANEL, GameSetting.GetInstance().bankSource);
 	}
 
-	// Job 7
 	[Fact]
 	public void AMapButtonShowsItsMissionWhosePlayStartsIt()
 	{
@@ -63,7 +61,6 @@ public class MapCommandsTests
 		Assert.Equal("Loading", Application.loadedLevelName);
 	}
 
-	// Job 8
 	[Fact]
 	public void DebugTogglesTheMissionPanelAndResetsThePlayer()
 	{
@@ -78,7 +75,6 @@ public class MapCommandsTests
 		Assert.True(Play.Exists("Tutorials_Story_0"));
 	}
 
-	// Job 9
 	[Theory]
 	[InlineData("OnSpecialOff", "SpecialOff(Clone)", "PopupParent", -140, "0 0")]
 	[InlineData("OnDailyTasks", "DailyTasks(Clone)", "PopupParent", -140, "1 0 2")]
@@ -103,7 +99,6 @@ public class MapCommandsTests
 		Assert.Equal(label, label == null ? null : popup.GetComponent<UILabel>().text);
 	}
 
-	// Job 10
 	[Fact]
 	public void AfterAPaymentTheSideButtonsAndTopBarFollowThePlayer()
 	{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The map screen (GameEntry), job by job.
+// The map screen (GameEntry).
 public class MapTests
 {
 	static List<MapButton> MapButtons()
@@ -27,7 +27,6 @@ public class MapTests
 		return player;
 	}
 
-	// Job 1
 	[Theory]
 	[InlineData(15, "Tutorials_Story_0", 0)]
 	[InlineData(16, "Tutorials_Story_1", 1)]
@@ -46,7 +45,7 @@ public class MapTests
 		Assert.False(Play.Exists("SpecialOffButton") || Play.Exists("DailyTaskButton") || Play.Exists("OnlineRewardButton"));
 	}
 
-	// Job 2: how many story buttons, uncleared missions first, then saved entries, then 100 to 144.
+	// How many story buttons, uncleared missions first, then saved entries, then 100 to 144.
 	[Theory]
 	[InlineData(2, new int[] { 2 })]
 	[InlineData(6, new int[] { 6, 7, 8 })]
@@ -154,7 +153,6 @@ public class MapTests
 		Assert.Equal(on, map.newSprite.gameObject.activeSelf);
 	}
 
-	// Job 3
 	[Fact]
 	public void AHandedOnWeaponIsNotifiedInsteadOfTheSpecialOffer()
 	{
@@ -259,7 +257,6 @@ public class MapTests
 		Assert.Equal(!ownsBoth, map.pack16Btn.activeSelf);
 	}
 
-	// Job 4
 	[Theory]
 	[InlineData(49, false, true)]
 	[InlineData(48, false, false)]
@@ -274,7 +271,6 @@ public class MapTests
 		Assert.Equal(exits, System.IO.File.Exists(System.IO.Path.Combine(Application.persistentDataPath, "player.xml")));
 	}
 
-	// Job 5
 	[Fact]
 	public void HoldingRateFourSecondsOpensTheGiftDialogAndNoStorePage()
 	{

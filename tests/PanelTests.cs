@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The panels and components, job by job.
+// The panels and components.
 public class PanelTests
 {
 	static OnlineRewardsViewController OpenOnlineRewards(int exp, int step, long startTime)
@@ -18,7 +18,6 @@ public class PanelTests
 		return Host.Find("OnlineRewards(Clone)").GetComponent<OnlineRewardsViewController>();
 	}
 
-	// Job 11
 	[Fact]
 	public void BelowTheUnlockLevelTheOnlineRewardShowsTheUnlockWord()
 	{
@@ -64,7 +63,6 @@ public class PanelTests
 		Assert.True(view.gameEntry.topBarGoldObject.GetComponent<TweenScale>().enabled);
 	}
 
-	// Job 12
 	[Theory]
 	[InlineData(false, true)]
 	[InlineData(true, false)]
@@ -78,7 +76,6 @@ public class PanelTests
 		Assert.False(GameSetting.GetInstance().playerConfiguration.hasBuyOneMaoPack);
 	}
 
-	// Job 13
 	[Theory]
 	[InlineData(0, null, "Pack1", "ft_zas_pack06_tile1")]
 	[InlineData(0, "bolt_2", "Pack1", null)]
@@ -102,7 +99,6 @@ public class PanelTests
 		Assert.False(Play.Exists("Pack16(Clone)"));
 	}
 
-	// Job 14
 	[Fact]
 	public void TheSettingSwitchesShowAndSaveSoundAndMusic()
 	{
@@ -130,7 +126,6 @@ public class PanelTests
 		Assert.Equal(stays, Play.Exists("PanelSetting"));
 	}
 
-	// Job 15
 	[Fact]
 	public void TheProfileShowsThePlayersRecord()
 	{
@@ -150,7 +145,6 @@ public class PanelTests
 		Assert.Contains("OpenURL market://details?id=com.lantevan.sniperzombie", Play.log.ToString());
 	}
 
-	// Job 16
 	[Fact]
 	public void TheRatePopupCountsItsClosingsAndRemembersRating()
 	{
@@ -165,7 +159,6 @@ public class PanelTests
 		Assert.False(Play.Exists("RatePopup"));
 	}
 
-	// Job 17
 	[Theory]
 	[InlineData("ifa false", "Num31 Num32 Num33", "1 0 0")]
 	[InlineData("setNum 7", "Num11", "7")]
@@ -194,7 +187,6 @@ public class PanelTests
 		Assert.Equal(digits, values.Trim());
 	}
 
-	// Job 18
 	[Theory]
 	[InlineData(200, 100, true, 100, 50)]
 	[InlineData(50, 100, true, 50, 100)]
