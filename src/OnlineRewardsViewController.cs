@@ -22,8 +22,8 @@ public class OnlineRewardsViewController:MonoBehaviour
 
 		bool isAnimation = false;
 
-		GameObject fg;
-		GameObject fc;
+		GameObject flyingGold;
+		GameObject flyingCash;
 
 		public GameObject unlockWord;
 		public GameObject rewardParent;
@@ -89,54 +89,54 @@ public class OnlineRewardsViewController:MonoBehaviour
 
 				// Copies of the reward icons fly to the top bar while the originals stay in place
 				// for the next round.
-				fg = Instantiate (goldObject) as GameObject;
-				fc = Instantiate (cashObject) as GameObject;
+				flyingGold = Instantiate (goldObject) as GameObject;
+				flyingCash = Instantiate (cashObject) as GameObject;
 
-				fg.transform.parent = goldObject.transform.parent;
-				fg.transform.localScale = goldObject.transform.localScale;
-				fg.transform.localPosition = goldObject.transform.localPosition;
+				flyingGold.transform.parent = goldObject.transform.parent;
+				flyingGold.transform.localScale = goldObject.transform.localScale;
+				flyingGold.transform.localPosition = goldObject.transform.localPosition;
 
-				fc.transform.parent = cashObject.transform.parent;
-				fc.transform.localScale = cashObject.transform.localScale;
-				fc.transform.localPosition = cashObject.transform.localPosition;
+				flyingCash.transform.parent = cashObject.transform.parent;
+				flyingCash.transform.localScale = cashObject.transform.localScale;
+				flyingCash.transform.localPosition = cashObject.transform.localPosition;
 
 
 				// The control point is the start point mirrored away from the target on x and
 				// halfway on y, so the path bends outward before reaching the label. Example:
 				// start x 1, target x 3 gives control x -1.
-				Vector3 controlPosition1 = new Vector3 (2f * fc.transform.position.x - topBarLogic.
+				Vector3 controlPosition1 = new Vector3 (2f * flyingCash.transform.position.x - topBarLogic.
 	                  
 		                                        cashLabel.transform.position.x, 
-                            (fc.transform.position.y + topBarLogic.
+                            (flyingCash.transform.position.y + topBarLogic.
 	                                         cashLabel.transform.position.y) / 2.0f, 
-		                 fc.transform.position.z);
+		                 flyingCash.transform.position.z);
 		
 				Vector3[] path = new Vector3[3];
 		
-				path [0] = fc.transform.position;
+				path [0] = flyingCash.transform.position;
 				path [1] = controlPosition1;
 				path [2] = new Vector3 (topBarLogic.cashLabel.transform.position.x, 
-                                 topBarLogic.cashLabel.transform.position.y, fc.transform.position.z);
+                                 topBarLogic.cashLabel.transform.position.y, flyingCash.transform.position.z);
 
 		
-				iTween.MoveTo (fc, iTween.Hash ("path", path, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f)); 
+				iTween.MoveTo (flyingCash, iTween.Hash ("path", path, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f)); 
 
 
-				Vector3 controlPosition2 = new Vector3 (2f * fg.transform.position.x - topBarLogic.
+				Vector3 controlPosition2 = new Vector3 (2f * flyingGold.transform.position.x - topBarLogic.
 	                                             
 		                           goldLabel.transform.position.x, 
-                           (fg.transform.position.y + topBarLogic.goldLabel.transform.position.y) / 2.0f, 
-		                fg.transform.position.z);
+                           (flyingGold.transform.position.y + topBarLogic.goldLabel.transform.position.y) / 2.0f, 
+		                flyingGold.transform.position.z);
 		
 				Vector3[] path2 = new Vector3[3];
 		
-				path2 [0] = fg.transform.position;
+				path2 [0] = flyingGold.transform.position;
 				path2 [1] = controlPosition2;
 				// The gold path ends at the cash icon's z, not the gold icon's.
 				path2 [2] = new Vector3 (topBarLogic.goldLabel.transform.position.x, topBarLogic.goldLabel.transform.position.y, 
-		                         fc.transform.position.z);
+		                         flyingCash.transform.position.z);
 		
-				iTween.MoveTo (fg, iTween.Hash ("path", path2, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f)); 
+				iTween.MoveTo (flyingGold, iTween.Hash ("path", path2, "islocal", false, "easetype", iTween.EaseType.easeInQuad, "time", 1.0f)); 
 
 				ThirdPartUtil.CountlyEvent ("ONLINE_REWARD", "SETP", CountdownTimer.StepNum ().ToString ());
 		
@@ -170,8 +170,8 @@ public class OnlineRewardsViewController:MonoBehaviour
 				yield	return new WaitForSeconds (1f);
 				isAnimation = false;
 		
-				Destroy (fc);
-				Destroy (fg);  
+				Destroy (flyingCash);
+				Destroy (flyingGold);  
 		
 				if (hasGold) {
 						// Gold is pulsed only when gold was granted; cash is always pulsed.
