@@ -138,7 +138,7 @@ public class GameEntry : MonoBehaviour {
 		Screen.lockCursor = false;
 		Screen.showCursor = true;
 		
-		// needShowEndless is worked out through Start but not read in the shown code.
+		// needShowEndless is worked out through Start but never read.
 		bool needShowEndless = true;
 		if(GameSetting.GetInstance().notShowAdThisSession)
 		{
@@ -194,9 +194,7 @@ public class GameEntry : MonoBehaviour {
 		{
 			needShowEndless = false;
 			
-			GameObject missionObject = null;
-			
-			missionObject = Instantiate(killAllMapButton) as GameObject;
+			GameObject missionObject = Instantiate(killAllMapButton) as GameObject;
 			
 			missionObject.name = "Tutorials_Story_0";
 			missionObject.transform.parent = mapButtonPanel.transform;
@@ -208,9 +206,7 @@ public class GameEntry : MonoBehaviour {
 		else{
 			needShowEndless = false;
 			
-			GameObject missionObject = null;
-			
-			missionObject = Instantiate(killAllMapButton) as GameObject;
+			GameObject missionObject = Instantiate(killAllMapButton) as GameObject;
 			
 			missionObject.name = "Tutorials_Story_1";
 			missionObject.transform.parent = mapButtonPanel.transform;
@@ -259,7 +255,7 @@ public class GameEntry : MonoBehaviour {
 			spinnerNewSignObject.SetActive(false);
 		}
 		
-		// Runs whatever popups were opened above and does not set popSomething.
+		// Opens the fail recommendation after two or more failures; it does not set popSomething.
 		checkFailRecommend();
 		
 		// The weapon recommendation takes priority; the other offer is tried only when it didn't
@@ -341,10 +337,9 @@ public class GameEntry : MonoBehaviour {
 			return false;
 		}
 		
-		// DateTime ticks are 100 ns, so dividing by 10,000,000 turns both values into seconds.
-		long currentTime = DateTime.Now.ToLocalTime().Ticks/10000000;
+		long currentTime = DateTime.Now.ToLocalTime().Ticks/TimeSpan.TicksPerSecond;
 		
-		long serverTime = Int64.Parse(GameSetting.GetInstance().playerConfiguration.cnWeaponRecommendStartTime)/10000000;
+		long serverTime = Int64.Parse(GameSetting.GetInstance().playerConfiguration.cnWeaponRecommendStartTime)/TimeSpan.TicksPerSecond;
 		
 		long passed = currentTime - serverTime;
 		
@@ -485,7 +480,7 @@ public class GameEntry : MonoBehaviour {
 			int i = missionCounter;
 			// Debug buttons go in two columns 200 units apart, moving 30 down every two missions;
 			// e.g. i=0 is (-100, 90), i=3 is (100, 60).
-			Vector3 position = new Vector3((i%2*2-1)*100,-(float)(i/2-3)*30,-1);
+			Vector3 position = new Vector3((i%2*2-1)*100,-(i/2-3)*30,-1);
 			
 			GameObject missionObject = Instantiate(mapButton) as GameObject;
 			missionObject.GetComponent<DebugMapButton>().missionIndex = i;
@@ -515,7 +510,7 @@ public class GameEntry : MonoBehaviour {
 		// Indices 0 and 1 are skipped in the count, so e.g. 25 cleared out of 50 entries gives 2 +
 		// (int)(0.5 * 4) = 4 buttons, while 4 cleared out of 50 gives 2, which the next rule
 		// raises to 3.
-		int randomNewNum = 2+ (int)(((float)scoreCounter/(float)missionScoreList.Length)*4);
+		int randomNewNum = 2+ (int)(((float)scoreCounter/missionScoreList.Length)*4);
 		// With nothing cleared past the tutorials, only one map button is offered.
 		if(scoreCounter == 0)
 		{

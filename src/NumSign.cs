@@ -104,6 +104,6 @@ public class NumSign : MonoBehaviour {
 		if (material == null) {
 			material = this.renderer.material;
 		}
-		material.SetFloat ("_Num", (float)num);
+		material.SetFloat ("_Num", num);
 	}
 }

@@ -26,8 +26,6 @@ public class ScaleToFitBound : MonoBehaviour {
 		// Fits the sprite inside the anchor's scale, or else inside bounds, keeping the sprite's
 		// aspect ratio. Example: a 200x100 sprite in a 100x100 bound gives 100x50.
 		if (anchor != null && sprite != null) {
-			// If inner width and height are whole numbers, the division is done in integers and
-			// the fraction is dropped, e.g. 150/100 gives 1.
 			rate = sprite.GetAtlasSprite ().inner.width / sprite.GetAtlasSprite ().inner.height;
 			if (rate > (anchor.localScale.x / anchor.localScale.y))
 					transform.localScale = new Vector3 (anchor.localScale.x, anchor.localScale.x / rate, 1);
